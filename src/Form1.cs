@@ -193,11 +193,12 @@ namespace MyTaskManagerPPC
             {
                 // The value is SET
                 manilka.SetValue("Enabled", run? 1 : 0, Microsoft.Win32.RegistryValueKind.DWord);
+                // Closing the key saves the value before the broadcast, so windows that reread
+                // the setting see it; flushing the root alone does not save the subkey.
+                manilka.Close();
             }
 
 
-            // Flushing before the broadcast means windows that reread the setting see the new
-            // value.
             Microsoft.Win32.Registry.LocalMachine.Flush();
             Microsoft.Win32.Registry.LocalMachine.Close();
 

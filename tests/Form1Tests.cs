@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using Microsoft.Win32;
 using Xunit;
 
 // The forms share one display, so the tests run one at a time.
@@ -11,6 +12,16 @@ namespace MyTaskManagerPPC.Tests
 {
     public class Form1Tests : IDisposable
     {
+        // Mono's file registry stands in for the device's. It reads MONO_REGISTRY_PATH once, at
+        // the process's first registry access, so the whole run (and the child processes) share it.
+        static readonly string registry = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "registry");
+        static readonly string key = Path.Combine(registry, "LocalMachine", "software", "microsoft", "today", "items", "touchflo 3d");
+
+        static Form1Tests()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+        }
+
         readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         readonly string order;
 
@@ -37,6 +48,21 @@ namespace MyTaskManagerPPC.Tests
         string Ran()
         {
             return File.Exists(order) ? File.ReadAllText(order) : "";
+        }
+
+        // Leaves the TouchFLO 3D key absent, or present with no values.
+        static void TouchFloKey(bool present)
+        {
+            if (Directory.Exists(key))
+                Directory.Delete(key, true);
+            if (present)
+                Directory.CreateDirectory(key);
+        }
+
+        static object Enabled()
+        {
+            using (RegistryKey k = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Today\Items\TouchFLO 3D"))
+                return k.GetValue("Enabled");
         }
 
         // As the program does: the form takes the arguments, and showing it runs its Load.
@@ -90,10 +116,11 @@ namespace MyTaskManagerPPC.Tests
         }
 
         [Fact]
-        public void QuitEndsTheProgramBeforeTheNextStep()
+        public void QuitEndsTheProgramBeforeTheNextStepAndKeepsTheRegistryWrite()
         {
+            TouchFloKey(true);
             string exe = typeof(Form1).Assembly.Location;
-            ProcessStartInfo info = new ProcessStartInfo("mono", "'" + exe + "' -q -r '" + Script("a") + "'");
+            ProcessStartInfo info = new ProcessStartInfo("mono", "'" + exe + "' -manila 1 -q -r '" + Script("a") + "'");
             info.UseShellExecute = false;
 
             using (Process p = Process.Start(info))
@@ -102,6 +129,23 @@ namespace MyTaskManagerPPC.Tests
             }
             Thread.Sleep(1000);
             Assert.Equal("", Ran());
+            Assert.Equal(1, Enabled());
+        }
+
+        [Fact]
+        public void ManilaSwitchesTouchFloAndBroadcastsAlsoWithoutTheKey()
+        {
+            string off = "Ukončuji TouchFLO 3D (Manila)\r\nTouchFLO 3D (Manila) bylo ukončeno\r\n";
+
+            TouchFloKey(false);
+            Assert.Equal(off, Run("-manila", "0"));
+            Assert.False(Directory.Exists(key));
+
+            TouchFloKey(true);
+            string log = Run("-manila", "0", "-manila", "1");
+
+            Assert.Equal(off + "Spouštím TouchFLO 3D (Manila)\r\nTouchFLO 3D (Manila) bylo spuštěno\r\n", log);
+            Assert.Equal(1, Enabled());
         }
 
         [Fact]
