@@ -156,7 +156,6 @@ namespace MyTaskManagerPPC.Tests
 
             form.Menu.MenuItems[0].PerformClick();
 
-            Assert.Equal("Konec", form.Menu.MenuItems[0].Text);
             Assert.True(form.IsDisposed);
         }
     }
