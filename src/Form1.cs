@@ -49,7 +49,7 @@ namespace MyTaskManagerPPC
                     ProcessList pr = new ProcessList();
                     pr.typ = ProcessList.Typ.Manila;
                     // Only the exact string "1" enables; any other value, including "0", disables.
-                    pr.manila = (zpracString == "1") ? true : false;
+                    pr.manila = zpracString == "1";
                     listProcess.Add(pr);
                 }
 
@@ -71,9 +71,9 @@ namespace MyTaskManagerPPC
 
                 // Flags are reset on every argument, so a switch given as the last argument adds
                 // no step.
-                zprac = (zpracString == "-r") ? true : false;
-                zpracMan = (zpracString == "-manila") ? true : false;
-                zpracRunWait = (zpracString == "-rw") ? true : false;
+                zprac = zpracString == "-r";
+                zpracMan = zpracString == "-manila";
+                zpracRunWait = zpracString == "-rw";
             }
         }
 
@@ -124,7 +124,7 @@ namespace MyTaskManagerPPC
                         ZapsatZpravu("Ukončuji TouchFLO 3D (Manila)");
 
                         // Manila returns the broadcast result, and only 1 counts as success.
-                        if ((Manila(false) == 1))
+                        if (Manila(false) == 1)
                             ZapsatZpravu("TouchFLO 3D (Manila) bylo ukončeno");
                         else
                             ZapsatZpravu("TouchFLO 3D (Manila) nebylo řádně ukončeno");
