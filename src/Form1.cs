@@ -182,8 +182,8 @@ namespace MyTaskManagerPPC
         {
             // Message 26 is broadcast to the 0xFFFF handle so every top-level window hears that
             // the settings changed.
-            int result = 26;
-            IntPtr param = new IntPtr(0xFFFF);
+            int msg = 26;
+            IntPtr hWnd = new IntPtr(0xFFFF);
             Microsoft.Win32.RegistryKey manilka;
 
             manilka = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Today\Items\TouchFLO 3D", true);
@@ -202,7 +202,7 @@ namespace MyTaskManagerPPC
             Microsoft.Win32.Registry.LocalMachine.Flush();
             Microsoft.Win32.Registry.LocalMachine.Close();
 
-            return SendMessage(param, result, 0x000000F2, 0).ToInt32();
+            return SendMessage(hWnd, msg, 0x000000F2, 0).ToInt32();
         }
 
         private void menuItem1_Click(object sender, EventArgs e)
